@@ -1,4 +1,3 @@
-using Ralvator.Reg;
 using System;
 using System.ComponentModel;
 using System.Drawing;

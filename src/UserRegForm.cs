@@ -1,5 +1,4 @@
 using System;
-using System.Net.Mime;
 using System.Windows.Forms;
 
 namespace Ralvator.Reg
