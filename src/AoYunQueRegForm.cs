@@ -20,7 +20,7 @@ namespace Ralvator.Reg
 
         private void _OKButton_Click(object sender, EventArgs e)
         {
-            if ((this._RegCodeTextBox.Text.Trim() ?? "") == "")
+            if (this._RegCodeTextBox.Text.Trim() == "")
             {
                 MessageBox.Show("请输入注册码", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
