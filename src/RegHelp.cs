@@ -203,7 +203,6 @@ namespace Ralvator.Reg
              
                 byte[] postData = Encoding.UTF8.GetBytes(postString);
                 HttpWebRequest request = WebRequest.Create(postUrl) as HttpWebRequest;
-                Encoding myEncoding = Encoding.UTF8;
 
                 request.Method = "POST";
 
@@ -234,8 +233,7 @@ namespace Ralvator.Reg
 
                 System.IO.Stream responseStream = response.GetResponseStream();
                 StreamReader streamReader = new StreamReader(responseStream, Encoding.GetEncoding("UTF-8"));
-                string responseStr = streamReader.ReadToEnd();
-                strResponse = responseStr;
+                strResponse = streamReader.ReadToEnd();
                 streamReader.Close();
 
 
@@ -282,7 +280,6 @@ namespace Ralvator.Reg
 
                 byte[] postData = Encoding.UTF8.GetBytes(postString);
                 HttpWebRequest request = WebRequest.Create(postUrl) as HttpWebRequest;
-                Encoding myEncoding = Encoding.UTF8;
 
                 request.Method = "POST";
 
@@ -313,8 +310,7 @@ namespace Ralvator.Reg
 
                 System.IO.Stream responseStream = response.GetResponseStream();
                 StreamReader streamReader = new StreamReader(responseStream, Encoding.GetEncoding("UTF-8"));
-                string responseStr = streamReader.ReadToEnd();
-                strResponse = responseStr;
+                strResponse = streamReader.ReadToEnd();
                 streamReader.Close();
 
 
@@ -392,8 +388,7 @@ namespace Ralvator.Reg
         private static RegResult GetResult(string str)
         {
 
-            RegResult m = JsonConvert.DeserializeObject<RegResult>(str);
-            return m;
+            return JsonConvert.DeserializeObject<RegResult>(str);
 
 
         }
